@@ -1,0 +1,11 @@
+using UnityEngine;
+using SyreVik.Game.Bases;
+using SyreVik.Framework;
+
+public class GameDefine
+{
+  /// <summary>
+  /// Height in units reserved for the ad banner.
+  /// </summary>
+  public const float AD_HEIGHT = 100;
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+using SyreVik.Framework;
+
+public class HitText : MonoBehaviour
+{
+	void OnTweenFinished()
+	{
+        Destroy(gameObject);
+	}
+}
