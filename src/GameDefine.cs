@@ -1,5 +1,4 @@
 using UnityEngine;
-using SyreVik.Game.Bases;
 using SyreVik.Framework;
 
 public class GameDefine

@@ -1,6 +1,5 @@
 using UnityEngine;
 using SyreVik.Framework;
-using SyreVik.Plugins.Util;
 
 /// <summary>
 /// Keyboard debug input driving board moves and a new board through named input axes.

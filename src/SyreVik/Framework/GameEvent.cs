@@ -1,0 +1,17 @@
+namespace SyreVik.Framework
+{
+	public enum GameEvent
+	{
+		NEW_GAME,
+		END_GAME,
+		ADD_SCORE,
+		SCORE_UPDATE,
+		ALL_ENEMY_DEAD,
+		ANDROID_BACK_BUTTON_PRESSED,
+		CHARACTER_ATTACK,
+		DEFEAT_ENEMY,
+		ENEMY_HIT,
+		ENEMY_SPAWN,
+		UI_GO_NEXT_SCENE,
+	}
+}

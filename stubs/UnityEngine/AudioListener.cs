@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.AudioListener: there is no speaker here.
+namespace UnityEngine
+{
+	public class AudioListener : Behaviour
+	{
+	}
+}

@@ -1,0 +1,23 @@
+// Stand-in for UnityEngine.Debug: the log goes to standard output.
+using System;
+
+namespace UnityEngine
+{
+	public static class Debug
+	{
+		public static void Log(object message)
+		{
+			Console.WriteLine("log: " + message);
+		}
+
+		public static void LogWarning(object message)
+		{
+			Console.WriteLine("warning: " + message);
+		}
+
+		public static void LogError(object message)
+		{
+			Console.WriteLine("error: " + message);
+		}
+	}
+}
