@@ -86,9 +86,8 @@ public class CharacterManager : GameFramework
 				int targetNewHp = targetOldHp;
                 int targetMaxHp = mAliveEnemyList[0].Data.HPMax;
 
-                // An exact kill leaves HP at 0 without removing the boss, so it stays first in the
-                // queue until another hit carries over.
-                if (currentDmg <= targetOldHp)
+                // An exact kill defeats the boss as an overkill does.
+                if (currentDmg < targetOldHp)
                 {
                     targetNewHp = targetOldHp - currentDmg;
                     currentDmg = 0;
@@ -111,7 +110,6 @@ public class CharacterManager : GameFramework
 				enemyInfo.Id = targetId;
 				enemyInfo.OldHP = targetOldHp;
 				enemyInfo.NewHP = targetNewHp;
-				// A boss brought to exactly 0 is reported dead here though it stays in the queue.
 				enemyInfo.IsDead = targetNewHp <= 0;
                 enemyInfo.MaxHp = targetMaxHp;
 

@@ -53,9 +53,9 @@ public class NewBlockListLoader
 		// Every reachable max value needs a row in the table, or the dictionary lookup throws.
 		NewBlockData data = sNewBlockTable[currentMaxValue];
 		
-		// The int Range excludes its upper bound, so random runs from 0 to TotalWeight-2 and the
-		// last value gets one less share than its weight.
-		int random = UnityEngine.Random.Range(0, data.TotalWeight - 1);
+		// The int Range excludes its upper bound, so random runs from 0 to TotalWeight-1 and each
+		// value gets the share of its weight.
+		int random = UnityEngine.Random.Range(0, data.TotalWeight);
 		for (int i = 0; i < data.Weights.Count; i++)
 		{
 			if (random < data.Weights[i])

@@ -27,6 +27,7 @@ public class ScoreManager : GameFramework
     GameManager.Instance.RegisterEvent(GameEvent.ADD_SCORE, this, OnScoreAdd);
     GameManager.Instance.RegisterEvent(GameEvent.DEFEAT_ENEMY, this, OnEnemyDefeat);
     GameManager.Instance.RegisterEvent(GameEvent.END_GAME, this, EndRound);
+    GameManager.Instance.RegisterEvent(GameEvent.ALL_ENEMY_DEAD, this, EndRound);
   }
 
   // Use this for initialization
@@ -45,6 +46,7 @@ public class ScoreManager : GameFramework
     GameManager.Instance.UnRegisterEvent(GameEvent.ADD_SCORE, this);
     GameManager.Instance.UnRegisterEvent(GameEvent.DEFEAT_ENEMY, this);
     GameManager.Instance.UnRegisterEvent(GameEvent.END_GAME, this);
+    GameManager.Instance.UnRegisterEvent(GameEvent.ALL_ENEMY_DEAD, this);
   }
   #endregion
 

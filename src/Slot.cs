@@ -85,12 +85,13 @@ public class Slot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Clear destroys the block object but does not null the slot's reference.
+	/// Clear destroys the block object and empties the slot.
 	/// </summary>
 	public void Clear()
 	{
 		if (Block != null)
 			Destroy(Block.gameObject);
+		Block = null;
 
 		Special = false;
 	}

@@ -27,14 +27,15 @@ public struct PawnData
 
 	public PawnData(List<string> inLineData)
 	{
-		// Short rows get Id 0 and power 1 but leave both sound names null, which CharacterSound
-		// would throw on.
+		// Short rows get Id 0, power 1 and empty sound names.
 		if (inLineData.Count < (int)PawnListColumn.eMax)
 		{
 			Id = 0;
 			Name = "NoName";
 			AttackPower = 1;
 			Prefab = string.Empty;
+			EnterSound = string.Empty;
+			AttackSound = string.Empty;
 			return;
 		}
 

@@ -65,9 +65,8 @@ namespace SyreVik.Framework
 
 		private void UpdateAudioSetting()
 		{
-			// Music mute follows IsMusicMuteTemp, and that value is also written back to the saved
-			// music flag.
-			MuteMusic(sAudioSettingsHelper.IsMusicMuteTemp);
+			// Music is muted while the saved setting or the temporary mute is set.
+			MuteMusic(sAudioSettingsHelper.IsMusicMute || sAudioSettingsHelper.IsMusicMuteTemp);
 			
 			MuteSound(sAudioSettingsHelper.IsSoundMute);
 		}
@@ -185,7 +184,7 @@ namespace SyreVik.Framework
 		}
 		
 		/// <summary>
-		/// Kept in memory only; reapplying settings turns this into the actual music mute.
+		/// Kept in memory only; music is muted while this or IsMusicMute is set.
 		/// </summary>
 		public bool IsMusicMuteTemp
 		{
@@ -217,8 +216,6 @@ namespace SyreVik.Framework
 		
 		private void MuteMusic(bool mute)
 		{
-			sAudioSettingsHelper.IsMusicMute = mute;
-			
 			MusicAudioSource.mute = mute;
 		}
 		
