@@ -703,8 +703,6 @@ public class tk2dUIScrollablePage : MonoBehaviour
                 // frames.
                 float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
                 swipeScrollingContentDestLocalPos.x = py;
-
-                newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
             }
             else 
             {
@@ -716,6 +714,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
 
                 mIsScrolling = false;
             }
+            newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
             if (newScrollPercent != percent)
             {
                 percent = newScrollPercent;
@@ -731,7 +730,6 @@ public class tk2dUIScrollablePage : MonoBehaviour
         {
             float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
             swipeScrollingContentDestLocalPos.x = py;
-            newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
         }
         else 
         {
@@ -743,6 +741,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
 
             mIsScrolling = false;
         }
+        newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
         if (newScrollPercent != percent)
         {
             percent = newScrollPercent;
@@ -758,7 +757,6 @@ public class tk2dUIScrollablePage : MonoBehaviour
             // registered.
             float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
             swipeScrollingContentDestLocalPos.x = py;
-            newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
         }
         else {
             swipeScrollingContentDestLocalPos.x = lastPageX;
@@ -766,6 +764,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMaxUpdate;
             mIsScrolling = false;
         }
+        newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
 
         if (newScrollPercent != percent) {
             percent = newScrollPercent;
@@ -780,7 +779,6 @@ public class tk2dUIScrollablePage : MonoBehaviour
         {
             float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
             swipeScrollingContentDestLocalPos.x = py;
-            newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
         }
         else 
         {
@@ -789,6 +787,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMinUpdate;
             mIsScrolling = false;
         }
+        newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
         if (newScrollPercent != percent)
         {
             percent = newScrollPercent;
@@ -914,9 +913,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
     void ContentLengthVisibleAreaLengthChange(float prevContentLength, float newContentLength, float prevVisibleAreaLength, float newVisibleAreaLength)
     {
         float newValue;
-        // Compares against the old visible length while the division uses the new one, so a
-        // visible-area change that leaves the two lengths equal still divides by zero.
-        if (newContentLength - visibleAreaLength != 0) 
+        if (newContentLength - newVisibleAreaLength != 0) 
         {
             // Calculate corresponding value for new contentLength/viewableAreaLength
             newValue = ((prevContentLength - prevVisibleAreaLength) * Value) / (newContentLength - newVisibleAreaLength);
