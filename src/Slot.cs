@@ -109,10 +109,11 @@ public class Slot : MonoBehaviour
 		tweenAlpha.from = 1f;
 		tweenAlpha.Sprite = Block.Background;
 
-		// Destroy waits one second so the fade out can finish.
+		// Destroy waits one second so the fade out can finish; the block may have left the slot by then.
+		GameObject blockObject = Block.gameObject;
 		SyreVik.Util.AlarmTimer.GetTimer(this.gameObject).StartTimer(1f, () => 
 		{
-			Destroy(Block.gameObject);
+			Destroy(blockObject);
 		});
     }
 

@@ -27,4 +27,19 @@ public class FaultTests
 		Commands.Wait(2f);
 		Assert.Equal(new[] { "Enemy02_w" }, Object.FindObjectsOfType<PanelEnemy>().Select(panel => panel.NameTag.spriteName));
 	}
+
+	[Fact]
+	public void ABlownUpBlockThatSlidesAwayIsStillDestroyed()
+	{
+		Random.seed = 3;
+		TestScenes.Load("GameScene");
+		Block[] blown = Object.FindObjectsOfType<Block>();
+		GameManager.GetFramework<BoardManager>().BlowUpBlock(blown[0].Value);
+		Input.SetButtonDown("left");
+		Application.RunFrame();
+		Input.SetButtonDown("right");
+		Application.RunFrame();
+		Commands.Wait(1.5f);
+		Assert.DoesNotContain(blown, block => block != null && block.Value == blown[0].Value);
+	}
 }
