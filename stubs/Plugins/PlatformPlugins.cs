@@ -7,12 +7,10 @@ namespace SyreVik.Plugins
 {
 	public static class PlatformPlugins
 	{
-		public static bool IsSignedIn;
 		public static bool IsAdVisible;
 
 		public static void SignInGameCenter()
 		{
-			IsSignedIn = true;
 			Debug.Log("Game Center: signed in");
 		}
 

@@ -10,12 +10,9 @@ namespace UnityEngine
 
 		public static float time { get; private set; }
 
-		public static int frameCount { get; private set; }
-
 		internal static void Advance()
 		{
 			time += deltaTime;
-			frameCount++;
 		}
 	}
 }

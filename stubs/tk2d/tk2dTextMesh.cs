@@ -1,10 +1,8 @@
-// Stand-in for the 2D Toolkit's tk2dTextMesh: a label that keeps its text and colour; Commit has nothing to rebuild.
+// Stand-in for the 2D Toolkit's tk2dTextMesh: a label that keeps its text; Commit has nothing to rebuild.
 using UnityEngine;
 
 public class tk2dTextMesh : MonoBehaviour
 {
-	public Color color = Color.white;
-
 	// Serialized so that a prefab's text survives Instantiate.
 	[SerializeField]
 	private string mText = "";
