@@ -51,7 +51,7 @@ public class PanelEnemy : UIBasePanel
   }
 
   /// <summary>
-  /// Destroys all enemy objects; queued attack infos are not cleared.
+  /// Destroys all enemy objects and drops queued attack infos, so a late hit from the old round is ignored.
   /// </summary>
   private void Reset(object data)
   {
@@ -61,6 +61,7 @@ public class PanelEnemy : UIBasePanel
     }
     mEnemies.Clear();
     mEnemiesIdOrder.Clear();
+    mAttackInfos.Clear();
   }
 
   private void OnAttack(object data)

@@ -321,13 +321,14 @@ public class JobTests
 		Assert.True(Shown(Pause));
 		Commands.Run("back");
 		Assert.False(Shown(Pause));
-		Key("left");
-		Key("down");
-		Assert.True(All<Block>().Length > 2);
+		for (int i = 0; i < 40 && ScoreLabel() == "0"; i++)
+			Key(Dirs[i % 4]);
+		Assert.True(All<Block>().Length > 2 && ScoreLabel() != "0");
 		Commands.Run("back");
 		Commands.Run("click PanelPauseMenu OnRestartClicked");
 		Assert.False(Shown(Pause));
 		Assert.Equal(2, All<Block>().Length);
+		Assert.Equal("0", ScoreLabel());
 
 		Commands.Run("back");
 		Commands.Run("click PanelPauseMenu OnBackToTitleClicked");
@@ -376,11 +377,20 @@ public class JobTests
 		Commands.Wait(Commands.cSettleSeconds);
 		Assert.True(All<Block>().Length > 2 && Result().Score > 0);
 
+		// A merge whose attack has not landed yet: only the frames the move needs.
+		int score = Result().Score;
+		for (int i = 0; i < 40 && Result().Score == score; i++)
+		{
+			Input.SetButtonDown(Dirs[i % 4]);
+			Commands.Wait(0.1f);
+		}
+		Assert.True(Result().Score > score);
 		Commands.Run("new");
 		int[] values = Board().Cast<int>().Where(v => v > 0).ToArray();
 		Assert.Equal(2, values.Length);
 		Assert.Equal(2, All<Block>().Length);
 		Assert.Equal(0, Result().Score);
+		Assert.Equal("0", ScoreLabel());
 		Assert.Equal(1f, LifeBar().CurrentRate());
 		Assert.Equal("Enemy01_w", NameTag());
 		Assert.Single(All<Enemy>());
