@@ -613,10 +613,11 @@ public class tk2dUIScrollablePage : MonoBehaviour
                 // #1 have left the last Page and has run off screen to the right
                 float pageX = mCurPageIndex * 640;
                 int prePageIndex = mCurPageIndex;
-                // Past the last page, snap back to it without changing the page index.
+                // Past the last page, snap back to it; the last page becomes the current one.
                 if( newScrollDestPosition >= lastPageX ) {
                     tk2dUIManager.Instance.OnInputUpdate += ScrollOutOfMaxUpdate;
                     mDestPosX = lastPageX;
+                    mCurPageIndex = PageCount;
                 }
                 else if (newScrollDestPosition >= pageX - 300) {
                     tk2dUIManager.Instance.OnInputUpdate += ScrollNextUpdate;
@@ -626,13 +627,14 @@ public class tk2dUIScrollablePage : MonoBehaviour
                 else if (newScrollDestPosition < 0) {
                     tk2dUIManager.Instance.OnInputUpdate += ScrollOutOfMinUpdate;
                     mDestPosX = 0;
+                    mCurPageIndex = 1;
                 }
                 else {
                     tk2dUIManager.Instance.OnInputUpdate += ScrollPrevUpdate;
                     if ( 1 == mCurPageIndex ) {
                         mDestPosX = 0;
                     }
-                    else if (newScrollDestPosition > (mCurPageIndex - 1) * 640) {
+                    else if (newScrollDestPosition > (mCurPageIndex - 2) * 640 + 300) {
                         mDestPosX = (mCurPageIndex - 1) * 640;
                     }
                     else {
@@ -643,6 +645,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
 
                 // Runs after the snap update is registered so a veto can remove it at once.
                 CheckIfChangePageValid(prePageIndex, mCurPageIndex);
+                newScrollPercent = percent;
             }
 
 
@@ -679,8 +682,8 @@ public class tk2dUIScrollablePage : MonoBehaviour
 		mCurPageIndex = pageIndex; 
         // articially set delta
         swipeScrollingContentDestLocalPos.x = (mCurPageIndex - 1) * 640f;
-        // Divides by zero when the content equals the visible area.
-        float newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength); 
+        // 0 when the content fits the visible area, as in ContentLengthVisibleAreaLengthChange.
+        float newScrollPercent = contentLength - visibleAreaLength != 0 ? swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength) : 0; 
 
         if (newScrollPercent != percent)
         {
@@ -762,6 +765,8 @@ public class tk2dUIScrollablePage : MonoBehaviour
             swipeScrollingContentDestLocalPos.x = lastPageX;
             mDestPosX = lastPageX;
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMaxUpdate;
+            if (null != OnPageChangedCB)
+                OnPageChangedCB(mCurPageIndex - 1);
             mIsScrolling = false;
         }
         newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);
@@ -785,6 +790,8 @@ public class tk2dUIScrollablePage : MonoBehaviour
             swipeScrollingContentDestLocalPos.x = 0;
             mDestPosX = 0;
             tk2dUIManager.Instance.OnInputUpdate -= ScrollOutOfMinUpdate;
+            if (null != OnPageChangedCB)
+                OnPageChangedCB(mCurPageIndex - 1);
             mIsScrolling = false;
         }
         newScrollPercent = swipeScrollingContentDestLocalPos.x / (contentLength - visibleAreaLength);

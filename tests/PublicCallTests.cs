@@ -161,15 +161,15 @@ public class PublicCallTests
 		p.OnPageChangedCB += pages.Add;
 		Drag(p, -700, 640);
 		Drag(p, -100, 640);
-		Drag(p, -400, 1280);
-		Drag(p, -400, 1280);
+		Drag(p, -700, 1280);
+		Drag(p, 100, 1280);
 		p.OnPrePageChangeCB = (cur, target) => { asked.Add(cur); asked.Add(target); return false; };
 		Drag(p, 400, 1280);
+		Assert.Equal(1f, p.Value);
 		p.OnPrePageChangeCB = null;
 		Drag(p, 400, 640);
-		Drag(p, 400, 0);
-		Drag(p, 200, 0);
-		Assert.Equal(new[] { 1, 1, 2, 1, 0 }, pages);
+		Drag(p, 700, 0);
+		Assert.Equal(new[] { 1, 1, 2, 2, 1, 0 }, pages);
 		Assert.Equal(new[] { 3, 2 }, asked);
 	}
 
@@ -200,6 +200,8 @@ public class PublicCallTests
 		Assert.Equal(3, scrolled);
 		Assert.Equal(3, target.Count);
 		p.VisibleAreaLength = 2560;
+		Assert.Equal(0f, p.Value);
+		p.SetCurrentPage(1);
 		Assert.Equal(0f, p.Value);
 	}
 
