@@ -31,23 +31,22 @@ public class PanelCharacter : UIBasePanel
 
   private void OnCharacterAttack(object data)
   {
-    AttackInfo attakInfo = (AttackInfo)data;
+    AttackInfo attackInfo = (AttackInfo)data;
 
-    int att = attakInfo.Attacker.AttackPower;
-    string prefabPath = "Prefabs/" + attakInfo.Attacker.Prefab;
+    string prefabPath = "Prefabs/" + attackInfo.Attacker.Prefab;
     int characterNumber = 1;
-    if (attakInfo.Attacker.Id > MAX_LEVEL)
+    if (attackInfo.Attacker.Id > MAX_LEVEL)
     {
-      characterNumber += attakInfo.Attacker.Id - MAX_LEVEL;
+      characterNumber += attackInfo.Attacker.Id - MAX_LEVEL;
     }
 
     // The prefab is loaded once and reused for every copy.
-    Object tmp = Resources.Load(prefabPath);
+    Object prefab = Resources.Load(prefabPath);
     for (int i = 0; i < characterNumber; i ++)
     {
-      GameObject character = Instantiate(tmp) as GameObject;
+      GameObject character = Instantiate(prefab) as GameObject;
       //set character's property
-      character.GetComponent<Character>().SetData(attakInfo.Attacker);
+      character.GetComponent<Character>().SetData(attackInfo.Attacker);
       //assign parent to this panel
       character.transform.parent = this.transform;
       //set position

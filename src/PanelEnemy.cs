@@ -75,9 +75,9 @@ public class PanelEnemy : UIBasePanel
     BossData bossData = (BossData)data;
 
     string prefabPath = "Prefabs/Enemy";
-    Object tmp = Resources.Load(prefabPath);
+    Object prefab = Resources.Load(prefabPath);
 
-    GameObject newEnemy = Instantiate(tmp) as GameObject;
+    GameObject newEnemy = Instantiate(prefab) as GameObject;
 
     newEnemy.transform.parent = this.transform;
     newEnemy.transform.localPosition = Vector3.zero;
