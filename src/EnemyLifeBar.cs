@@ -128,7 +128,7 @@ public class EnemyLifeBar : MonoBehaviour
 	{
 		Debug.Log("Enemy Life bar set new hp = " + inHp + "/" + inMaxHp);
 		// A max HP of zero gives a non-finite rate here.
-		float newHpRate = ((float)inHp/(float)inMaxHp);
+		float newHpRate = (float)inHp / inMaxHp;
 		SetHpRate(newHpRate);
 	}
 
@@ -140,8 +140,7 @@ public class EnemyLifeBar : MonoBehaviour
 
 	public float CurrentRate()
 	{
-		float rate = (mMask.localPosition.x - mEndPos) / mLength;
-		return rate;
+		return (mMask.localPosition.x - mEndPos) / mLength;
 	}
 
 

@@ -127,8 +127,7 @@ public class ScoreManager : GameFramework
   private void OnScoreAdd(object data)
   {
     int addScore = (int)data;
-    ScoreInfo scoreInfo;
-    scoreInfo = new ScoreInfo();
+    ScoreInfo scoreInfo = new ScoreInfo();
     scoreInfo.OldScore = mResult.Score;
     scoreInfo.DiffScore = addScore;
     mResult.Score += addScore;

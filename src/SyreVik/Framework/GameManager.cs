@@ -105,7 +105,7 @@ namespace SyreVik.Framework
 			
 			GameObject obj = new GameObject();
 			obj.transform.parent = this.transform;
-			GameFramework framework = (GameFramework)obj.AddComponent<T>();
+			GameFramework framework = obj.AddComponent<T>();
 			mFrameworks.Add(framework);
 			obj.name = mFrameworks[mFrameworks.Count - 1].GetType().ToString();
 			return (T)framework;

@@ -18,7 +18,7 @@ namespace SyreVik.Framework.Audio
 			get
 			{
 				int mute = PlayerPrefs.GetInt(SETTING_KEY_MUSIC_MUTE);
-				mIsMusicMute = mute > 0 ? true : false; 
+				mIsMusicMute = mute > 0; 
 				return mIsMusicMute;
 			}
 			set
@@ -40,7 +40,7 @@ namespace SyreVik.Framework.Audio
 			get
 			{
 				int mute = PlayerPrefs.GetInt(SETTING_KEY_SOUND_MUTE);
-				mIsSoundMute = mute > 0 ? true : false;
+				mIsSoundMute = mute > 0;
 				return mIsSoundMute;
 			}
 			set
