@@ -9,7 +9,7 @@ using SyreVik.Util.Animation;
 /// </summary>
 public class Block : MonoBehaviour
 {
-	private const float MOVE_TIME = 0.07f;
+	public const float MOVE_TIME = 0.07f;
 
 	public tk2dSprite Background;
 

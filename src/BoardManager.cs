@@ -250,7 +250,7 @@ public class BoardManager : SyreVik.Framework.GameFramework
 	{
 		if (mMoved)
 		{
-			AlarmTimer.GetTimer(gameObject).StartTimer(0.07f, () =>
+			AlarmTimer.GetTimer(gameObject).StartTimer(Block.MOVE_TIME, () =>
 			{
 				GameManager.GetFramework<AudioPlayer>().PlayAudio("card");
 				NewBlock();
