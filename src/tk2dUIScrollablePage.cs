@@ -704,8 +704,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
             {
                 // Uses the UI time step and a 0.03 s smoothing time, so the snap lasts only a few
                 // frames.
-                float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
-                swipeScrollingContentDestLocalPos.x = py;
+                swipeScrollingContentDestLocalPos.x = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
             }
             else 
             {
@@ -731,8 +730,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
         float newScrollPercent = percent;
         if( swipeScrollingContentDestLocalPos.x > mDestPosX + 0.01f )
         {
-            float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
-            swipeScrollingContentDestLocalPos.x = py;
+            swipeScrollingContentDestLocalPos.x = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
         }
         else 
         {
@@ -758,8 +756,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
 		if( swipeScrollingContentDestLocalPos.x > lastPageX + 0.01f ) {
             // Eases back to mDestPosX, which was set to the last page when this snap was
             // registered.
-            float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
-            swipeScrollingContentDestLocalPos.x = py;
+            swipeScrollingContentDestLocalPos.x = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
         }
         else {
             swipeScrollingContentDestLocalPos.x = lastPageX;
@@ -782,8 +779,7 @@ public class tk2dUIScrollablePage : MonoBehaviour
         float newScrollPercent = percent;
         if( swipeScrollingContentDestLocalPos.x < -0.01f )
         {
-            float py = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
-            swipeScrollingContentDestLocalPos.x = py;
+            swipeScrollingContentDestLocalPos.x = Mathf.SmoothDamp(swipeScrollingContentDestLocalPos.x, mDestPosX, ref snapBackVelocity, 0.03f, Mathf.Infinity, tk2dUITime.deltaTime);
         }
         else 
         {
